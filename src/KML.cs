@@ -13,7 +13,7 @@ namespace Gidro
     static class KML
     {
         static string filename = "aocc.kml";
-        static string url = "https://www.google.com/maps/d/kml?forcekml=1&mid=MAP_ID_PLACEHOLDER&lid=LAYER_ID_PLACEHOLDER";
+        internal static string url = "https://www.google.com/maps/d/kml?forcekml=1&mid=MAP_ID_PLACEHOLDER&lid=LAYER_ID_PLACEHOLDER";
 
         /// <summary>
         ///  генератор события загрузки данных
@@ -89,7 +89,7 @@ namespace Gidro
                             if (s.Contains(view))
                             {
                                 row.View = view;
-                                string[] parse = s.Split(view);
+                                string[] parse = s.Split(new string[] { view }, StringSplitOptions.None);
                                 int n = 0;
                                 // A name without a leading number leaves Number at 0.
                                 int.TryParse(parse[0].Trim(), out n);
@@ -156,7 +156,7 @@ namespace Gidro
                     // For example, "Исправно." becomes "ИСПРАВЕН", which sets IsGood.
                     value = value.ToUpper().TrimEnd('.');
                     value = value.Replace("ИСПРАВНО", "ИСПРАВЕН"); // грамматика :(
-                    value = value.Replace("ВИЗУАЛЬНО", "");       //  лишнее слово
+                    value = value.Replace("ВИЗУАЛЬНО", "").Trim();       //  лишнее слово
                     hyd.Status = value;
                     hyd.IsGood = value == "ИСПРАВЕН";
                     break;

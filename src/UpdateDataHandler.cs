@@ -1,0 +1,7 @@
+namespace Gidro
+{
+    /// <summary>
+    /// Обработчик события загрузки данных
+    /// </summary>
+    delegate void UpdateDataHandler();
+}
